@@ -25,6 +25,7 @@ static class Program
         foreach (string material in Frm_Sample.sampleList) Console.WriteLine("  material: " + material);
         Console.WriteLine("Data library: " + Frm_Source.SourceLibrary_FileName);
         foreach (string term in Frm_Source.sourceTerms) Console.WriteLine("  source term: " + term.Replace("\t", " | "));
+        Console.WriteLine("Absorbers: " + Frm_Absorbers.absorberList.Count);
         foreach (string absorber in Frm_Absorbers.absorberList) Console.WriteLine("  absorber: " + absorber);
         Console.WriteLine("Detector resolution [keV]: " + Frm_Detector.Resolution.ToString("0.00"));
         Console.WriteLine("Channels: " + Frm_CountParam.Channels);
