@@ -127,9 +127,8 @@ namespace SegreChart
                 StringCollection items = iniFile.AllItemsInSection("general");
                 if (items != null)
                 {
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         // A line without "=" gives -1 here. Substring(0, -1) then throws, the
                         // catch below logs it, and the rest of that section is skipped. Values
                         // already applied from earlier lines stay.
@@ -163,9 +162,8 @@ namespace SegreChart
                     // The default materials are dropped only when the file has a Sample section. A
                     // Sample section with no Material_ keys then leaves the list empty.
                     SYNTH.NET.Frm_Sample.sampleList.Clear();
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         int i = item.IndexOf("=");
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
@@ -232,9 +230,8 @@ namespace SegreChart
                     // As with the sample list, the default source terms are dropped only when a
                     // Source section exists.
                     SYNTH.NET.Frm_Source.sourceTerms.Clear();
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         int i = item.IndexOf("=");
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
@@ -270,9 +267,8 @@ namespace SegreChart
                     int n_Absorbers = 0;
                     // The default absorber is dropped only when an Absorbers section exists.
                     SYNTH.NET.Frm_Absorbers.absorberList.Clear();
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         int i = item.IndexOf("=");
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
@@ -304,9 +300,8 @@ namespace SegreChart
                 StringCollection items = iniFile.AllItemsInSection("Detector");
                 if (items != null)
                 {
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         int i = item.IndexOf("=");
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
@@ -453,9 +448,8 @@ namespace SegreChart
                 StringCollection items = iniFile.AllItemsInSection("Electronics");
                 if (items != null)
                 {
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         int i = item.IndexOf("=");
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
@@ -501,9 +495,8 @@ namespace SegreChart
                 StringCollection items = iniFile.AllItemsInSection("Spectrum");
                 if (items != null)
                 {
-                    foreach (string s in items)
+                    foreach (string item in items)
                     {
-                        string item = s;
                         int i = item.IndexOf("=");
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
