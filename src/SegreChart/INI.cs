@@ -209,7 +209,7 @@ namespace SegreChart
                                 for (int j = 0; j < n_Materials; j++)
                                 {
                                     string ky = "material_" + j.ToString();
-                                    if (iniKey == ky) SYNTH.NET.Frm_Sample.sampleList.Add(Convert.ToString(iniValue));
+                                    if (iniKey == ky) SYNTH.NET.Frm_Sample.sampleList.Add(iniValue);
                                 }
                                 break;
                         }
@@ -236,14 +236,14 @@ namespace SegreChart
                         string iniKey = item.Substring(0, i).ToLower();
                         string iniValue = item.Substring(i + 1);
 
-                        if (iniKey == "data_library") SYNTH.NET.Frm_Source.SourceLibrary_FileName = Convert.ToString(iniValue);
+                        if (iniKey == "data_library") SYNTH.NET.Frm_Source.SourceLibrary_FileName = iniValue;
                         else if (iniKey == "n_terms") n_Terms = Convert.ToInt32(iniValue);
                         else if (iniKey.Contains("term_"))
                         {
                             for(int j = 0; j < n_Terms; j++)
                             {
                                 string ky = "term_" + j.ToString();
-                                if (iniKey == ky) SYNTH.NET.Frm_Source.sourceTerms.Add(Convert.ToString(iniValue));
+                                if (iniKey == ky) SYNTH.NET.Frm_Source.sourceTerms.Add(iniValue);
                             }
                         }
                         else if (iniKey == "energy_threshold") SYNTH.NET.Frm_LLD.LLD = Convert.ToSingle(iniValue);
@@ -285,7 +285,7 @@ namespace SegreChart
                         for(int j = 0; j < n_Absorbers; j++)
                         {
                             string ky = "absorber_" + j.ToString();
-                            if (iniKey == ky) SYNTH.NET.Frm_Absorbers.absorberList.Add(Convert.ToString(iniValue));
+                            if (iniKey == ky) SYNTH.NET.Frm_Absorbers.absorberList.Add(iniValue);
                         }
                     }
                 }
@@ -309,7 +309,7 @@ namespace SegreChart
                         switch (iniKey)
                         {
                             case "detector_files":
-                                SYNTH.NET.Frm_Detector.Detector_Data_Path = Convert.ToString(iniValue);
+                                SYNTH.NET.Frm_Detector.Detector_Data_Path = iniValue;
                                 break;
 
                             case "selected_detector_index":
@@ -516,15 +516,15 @@ namespace SegreChart
                                 break;
 
                             case "spectrum_path":
-                                McaIo.Spectrum_IO.SpectrumPath = Convert.ToString(iniValue);
+                                McaIo.Spectrum_IO.SpectrumPath = iniValue;
                                 break;
 
                             case "background_path":
-                                McaIo.Spectrum_IO.BackgroundPath = Convert.ToString(iniValue);
+                                McaIo.Spectrum_IO.BackgroundPath = iniValue;
                                 break;
 
                             case "reference_path":
-                                McaIo.Spectrum_IO.ReferencePath = Convert.ToString(iniValue);
+                                McaIo.Spectrum_IO.ReferencePath = iniValue;
                                 break;
                         }
                     }
