@@ -54,11 +54,6 @@ namespace IniFile
         /// </summary>
         public StringCollection AllItemsInSection(string section)
         {
-            return GetItems(section, IniItemTypeEnum.GetKeysAndValues);
-        }
-
-        private StringCollection GetItems(string section, IniItemTypeEnum itemType)
-        {
             Section found = FindSection(section);
             if (found == null) return null;
             StringCollection items = new StringCollection();
@@ -67,21 +62,7 @@ namespace IniFile
                 // Blank lines and ";" comments are no items.
                 string trimmed = line.Trim();
                 if (trimmed.Length == 0 || trimmed.StartsWith(";")) continue;
-                int i = line.IndexOf("=");
-                switch (itemType)
-                {
-                    case IniItemTypeEnum.GetKeys:
-                        items.Add(i < 0 ? line : line.Substring(0, i));
-                        break;
-
-                    case IniItemTypeEnum.GetValues:
-                        items.Add(i < 0 ? "" : line.Substring(i + 1));
-                        break;
-
-                    default:
-                        items.Add(line);
-                        break;
-                }
+                items.Add(line);
             }
             return items;
         }
